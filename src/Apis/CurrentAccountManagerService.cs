@@ -15,6 +15,8 @@ using GALREVAN.Identity.Models.UserModels;
 
 namespace GALREVAN.Authentication.AccountInfo.Apis
 {
+    [ApiController]
+    [Route("api/applications/{applicationId}/accounts/{userId}")]
     public class CurrentAccountManagerService : ICurrentAccountManagerService
     {
         readonly IUserService _userService;
@@ -25,6 +27,7 @@ namespace GALREVAN.Authentication.AccountInfo.Apis
             _userModelFactory = userModelFactory;
         }
 
+        [HttpPut("password")]
         public async Task<ActionResult> ChangePasswordAsync(Guid applicationId, Guid userId, UserChangePasswordRequestModel requestModel, RequestUser actor)
         {
             var validationResult = await OtpHelper.ValidateOtp(applicationId, _userService, actor.UserId, requestModel);
@@ -44,6 +47,7 @@ namespace GALREVAN.Authentication.AccountInfo.Apis
             return ResponseUtils.TransformData(ResponseUtils.CreateResponseUpdate(idmUser));
         }
         
+        [HttpPut("lock")]
         public async Task<ActionResult> LockUserAsync(Guid applicationId, Guid userId, OtpBaseRequestModel model, RequestUser actor)
         {
             var validationResult =
@@ -58,6 +62,7 @@ namespace GALREVAN.Authentication.AccountInfo.Apis
             return ResponseUtils.TransformData(ResponseUtils.CreateResponseUpdate(idmUser));
         }
        
+        [HttpPut]
         public virtual async Task<ActionResult> UpdateAsync(Guid applicationId, Guid accountId, UserUpdateRequestModel model, RequestUser actor)
         {
             var validationResult =
@@ -72,12 +77,14 @@ namespace GALREVAN.Authentication.AccountInfo.Apis
             return ResponseUtils.TransformData(ResponseUtils.CreateResponseUpdate(idmUser));
         }
         
+        [HttpPatch]
         public async Task<ActionResult> PatchUpdateAsync(Guid applicationId, Guid userId, UserPatchUpdateRequestModel model, RequestUser actor)
         {
             var idmUser = await _userService.PatchUpdateAsync(applicationId, actor.UserId, model, actor);
             return ResponseUtils.TransformData(ResponseUtils.CreateResponseUpdate(idmUser));
         }
 
+        [HttpGet]
         public async Task<LoginResponseModel> FindAsync(Guid applicationId, Guid userId)
         {
             var idmUser = await _userService.FindAsync(applicationId, userId);

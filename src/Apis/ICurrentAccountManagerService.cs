@@ -1,0 +1,6 @@
+namespace GALREVAN.Authentication.AccountInfo.Apis
+{
+    public interface ICurrentAccountManagerService
+    {
+    }
+}
