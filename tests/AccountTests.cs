@@ -21,15 +21,15 @@ namespace GALREVAN.Security.Tests
 
         (HttpClient, string, Totp) Seed()
         {
-            var user = new IdmUser { Id = Guid.NewGuid(), ApplicationId = Guid.NewGuid(), IsActive = true, TwoFactorEnabled = true, TwoFactorSecret = Base32Encoding.ToString(KeyGeneration.GenerateRandomKey(20)) };
+            var key = KeyGeneration.GenerateRandomKey(20);
+            var user = new IdmUser { Id = Guid.NewGuid(), ApplicationId = Guid.NewGuid(), IsActive = true, TwoFactorEnabled = true, TwoFactorSecret = Base32Encoding.ToString(key) };
             user.PasswordHash = new PasswordHasher<IdmUser>().HashPassword(user, "old");
-            using var scope = _factory.Services.CreateScope();
-            var db = scope.ServiceProvider.GetRequiredService<IdentityDbContext>();
+            using var db = _factory.Services.CreateScope().ServiceProvider.GetRequiredService<IdentityDbContext>();
             db.Users.Add(user);
             db.SaveChanges();
             var client = _factory.CreateClient();
             client.DefaultRequestHeaders.Add("X-User-Id", user.Id.ToString());
-            return (client, $"api/applications/{user.ApplicationId}/accounts/{user.Id}", new Totp(Base32Encoding.ToBytes(user.TwoFactorSecret)));
+            return (client, $"api/applications/{user.ApplicationId}/accounts/{user.Id}", new Totp(key));
         }
 
         [Fact]
@@ -39,7 +39,7 @@ namespace GALREVAN.Security.Tests
             Task<HttpResponseMessage> Change(string otp) => client.PutAsJsonAsync(url + "/password", new { Otp = otp, OldPassword = "old", NewPassword = "new" });
             Assert.Equal(400, (int)(await Change("wrong")).StatusCode);
             (await Change(totp.ComputeTotp())).EnsureSuccessStatusCode();
-            Assert.Equal(500, (int)(await Change(totp.ComputeTotp())).StatusCode);
+            Assert.Equal(400, (int)(await Change(totp.ComputeTotp())).StatusCode);
         }
 
         [Fact]
@@ -52,7 +52,9 @@ namespace GALREVAN.Security.Tests
             var account = await client.GetFromJsonAsync<LoginResponseModel>(url);
             Assert.Equal("Cy", account.FullName);
             Assert.False(account.IsActive);
-            Assert.Equal("Hello World!", await client.GetStringAsync("/"));
+            var other = Seed().Item1;
+            Assert.Empty(await other.GetStringAsync(url));
+            Assert.Equal(404, (int)(await other.PatchAsJsonAsync(url, new { })).StatusCode);
         }
     }
 }

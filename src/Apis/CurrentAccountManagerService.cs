@@ -40,7 +40,7 @@ namespace GALREVAN.Authentication.AccountInfo.Apis
 
             if (verifyResult.IdmUser == null || verifyResult.Status != VerifyPasswordStatusEnum.OK)
             {
-                throw new ArgumentException("IncorrectOldPassword");
+                return ResponseUtils.TransformData(new ResponseModel { StatusCode = 400, Message = "IncorrectOldPassword" });
             }
             
             var idmUser = await _userService.ChangePasswordAsync(applicationId, actor.UserId, requestModel.NewPassword, actor);
@@ -85,9 +85,9 @@ namespace GALREVAN.Authentication.AccountInfo.Apis
         }
 
         [HttpGet]
-        public async Task<LoginResponseModel> FindAsync(Guid applicationId, Guid userId)
+        public async Task<LoginResponseModel> FindAsync(Guid applicationId, Guid userId, RequestUser actor)
         {
-            var idmUser = await _userService.FindAsync(applicationId, userId);
+            var idmUser = await _userService.FindAsync(applicationId, actor.UserId);
             return _userModelFactory.CreateAccountResponseModel(idmUser);
         }
     }

@@ -52,6 +52,7 @@ namespace GALREVAN.Identity.Business
         async Task<IdmUser> SaveAsync(Guid applicationId, Guid userId, Action<IdmUser> change)
         {
             var user = await FindAsync(applicationId, userId);
+            if (user == null) return null;
             change(user);
             await _db.SaveChangesAsync();
             return user;

@@ -10,6 +10,6 @@ namespace GALREVAN.Identity.Models.ModelFactories
     public class UserModelFactory : IUserModelFactory
     {
         public LoginResponseModel CreateAccountResponseModel(IdmUser idmUser) =>
-            idmUser == null ? null : new LoginResponseModel { Id = idmUser.Id, FullName = idmUser.FullName, IsActive = idmUser.IsActive };
+            idmUser == null ? null : new LoginResponseModel { FullName = idmUser.FullName, IsActive = idmUser.IsActive };
     }
 }
