@@ -63,7 +63,7 @@ namespace GALREVAN.Authentication.AccountInfo.Apis
         }
        
         [HttpPut]
-        public virtual async Task<ActionResult> UpdateAsync(Guid applicationId, Guid accountId, UserUpdateRequestModel model, RequestUser actor)
+        public virtual async Task<ActionResult> UpdateAsync(Guid applicationId, Guid userId, UserUpdateRequestModel model, RequestUser actor)
         {
             var validationResult =
                 await OtpHelper.ValidateOtp(applicationId, _userService, actor.UserId, model.Otp, model.TwoFactorProvider);
